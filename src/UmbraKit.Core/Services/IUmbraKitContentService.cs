@@ -1,0 +1,8 @@
+using Umbraco.Cms.Core.Models.PublishedContent;
+
+namespace UmbraKit.Core.Services;
+
+public interface IUmbraKitContentService
+{
+    T? GetSettings<T>() where T : class, IPublishedContent;
+}

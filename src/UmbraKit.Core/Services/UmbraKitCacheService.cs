@@ -1,0 +1,5 @@
+namespace UmbraKit.Core.Services;
+
+public class UmbraKitCacheService : IUmbraKitCacheService
+{
+}

@@ -1,0 +1,19 @@
+using Umbraco.Cms.Core;
+using Umbraco.Cms.Core.Models.PublishedContent;
+
+namespace UmbraKit.Core.Services;
+
+public class UmbraKitContentService : IUmbraKitContentService
+{
+    private readonly IPublishedContentQuery _publishedContentQuery;
+
+    public UmbraKitContentService(IPublishedContentQuery publishedContentQuery)
+    {
+        _publishedContentQuery = publishedContentQuery;
+    }
+
+    public T? GetSettings<T>() where T : class, IPublishedContent
+    {
+        return _publishedContentQuery.ContentAtRoot().FirstOrDefault(item => item.ContentType.Alias == "settings") as T;
+    }
+}
