@@ -1,8 +1,6 @@
-using Umbraco.Cms.Core.Models.PublishedContent;
-
 namespace UmbraKit.Core.Services;
 
 public interface IUmbraKitContentService
 {
-    T? GetSettings<T>() where T : class, IPublishedContent;
+    T? GetSettings<T>() where T : class;
 }

@@ -12,7 +12,7 @@ public class UmbraKitContentService : IUmbraKitContentService
         _publishedContentQuery = publishedContentQuery;
     }
 
-    public T? GetSettings<T>() where T : class, IPublishedContent
+    public T? GetSettings<T>() where T : class
     {
         return _publishedContentQuery.ContentAtRoot().FirstOrDefault(item => item.ContentType.Alias == "settings") as T;
     }

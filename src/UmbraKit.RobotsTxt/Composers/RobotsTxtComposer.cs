@@ -3,6 +3,7 @@ using Microsoft.Extensions.DependencyInjection;
 using Umbraco.Cms.Core.Composing;
 using Umbraco.Cms.Core.DependencyInjection;
 using Umbraco.Cms.Web.Common.ApplicationBuilder;
+using Umbraco.Cms.Web.Common.Routing;
 using UmbraKit.Core;
 
 namespace UmbraKit.RobotsTxt.Composers;
@@ -12,6 +13,7 @@ public class RobotsTxtComposer : IComposer
 {
     public void Compose(IUmbracoBuilder builder)
     {
+        builder.Services.Configure<UmbracoRequestOptions>(options => options.HandleAsServerSideRequest = request => request.Path == "/robots.txt");
         builder.Services.Configure<UmbracoPipelineOptions>(options =>
         {
             options.AddFilter(new UmbracoPipelineFilter("RobotsTxtController")
