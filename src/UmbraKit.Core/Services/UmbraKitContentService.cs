@@ -1,5 +1,4 @@
 using Umbraco.Cms.Core;
-using Umbraco.Cms.Core.Models.PublishedContent;
 
 namespace UmbraKit.Core.Services;
 
