@@ -63,14 +63,14 @@ public class RobotsTxtController : UmbracoPageController, IVirtualPageController
         {
             var currentSiteScheme = _httpContextAccessor.HttpContext?.Request.Scheme;
             var currentSiteHost = _httpContextAccessor.HttpContext?.Request.Host.ToString().ToLowerInvariant();
-            string currentSite = currentSiteScheme + "://" + currentSiteHost + "/sitemap.xml";
+            string sitemapUrl = currentSiteScheme + "://" + currentSiteHost + "/sitemap.xml";
 
             viewModel.Enabled = CurrentPage.HasValue("status") ? CurrentPage.Value<bool>("status", defaultValue: false) : false;
 
             viewModel.RobotsTxt = CurrentPage.HasValue("robotsTextFile")
                 ? CurrentPage.Value<string?>("robotsTextFile") ?? string.Empty
                 : string.Empty;
-            viewModel.SitemapFile = currentSite;
+            viewModel.SitemapFile = sitemapUrl;
         }
 
         return View("~/Views/RobotsTxt.cshtml", viewModel);
